@@ -1,0 +1,4 @@
+public class GamePlay
+{
+	public	static	GameState	currentState;		//	set back to Playing when a tutorial overlay hides
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Which single button Menu draws.
+/// </summary>
+public enum MenuMode
+{
+	Play,
+	Restart
+}
