@@ -7,8 +7,8 @@ using UnityEngine;
 
 public static class Program
 {
-	public	const	float		frameLength		= 0.1f;
-	public	static	readonly	string[]	overlayNames	= { "TutBomb", "TutColorBomb", "TutSpider", "TutClock", "TutDestroy2", "TutPush" };
+	private	const	float		frameLength		= 0.1f;
+	private	static	readonly	string[]	overlayNames	= { "TutBomb", "TutColorBomb", "TutSpider", "TutClock", "TutDestroy2", "TutPush" };
 	private	static	readonly	string[]	overlayParts	= { "Finger", "Pumkin", "Blocks", "Blocks2", "BlocksRed", "Explosion" };
 
 	private	static	Dictionary<string, string>	shown	= new Dictionary<string, string>();
@@ -38,7 +38,7 @@ public static class Program
 			Console.WriteLine( $"-- show the overlay as {overlayName}" );
 			overlay.name	= overlayName;
 			overlay.SetActive( true );
-			RunUntil( 4.5f, () => false, () => ShowOverlay( overlayName, parts ) );
+			RunUntil( 4.5f, () => false, () => ShowOverlay( parts ) );
 			overlay.SetActive( false );
 		}
 		Console.WriteLine( $"-- overlay hidden: GamePlay.currentState {GamePlay.currentState}" );
@@ -114,7 +114,7 @@ public static class Program
 		Show( "turret rotation", turret.transform.rotation );
 	}
 
-	private static void ShowOverlay( string overlayName, Transform[] parts )
+	private static void ShowOverlay( Transform[] parts )
 	{
 		Show( "time scale", Time.timeScale );
 		foreach( Transform part in parts )
