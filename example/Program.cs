@@ -41,7 +41,7 @@ public static class Program
 			RunUntil( 4.5f, () => false, () => ShowOverlay( parts ) );
 			overlay.SetActive( false );
 		}
-		Console.WriteLine( $"-- overlay hidden: GamePlay.currentState {GamePlay.currentState}" );
+		Console.WriteLine( $"-- overlay hidden: GamePlay.currentState {GamePlay.currentState}, time scale {Time.timeScale}" );
 	}
 
 	/// <summary>

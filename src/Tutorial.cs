@@ -4,8 +4,8 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Pauses the game while a tutorial overlay is active and loops a finger animation that shows how
-/// one special block is used. The loops run even though time is frozen, which relies on the waits
-/// below not being stopped by a zero time scale.
+/// one special block is used. The loops run even though time is frozen, because their waits and
+/// moves below run on real time.
 /// </summary>
 public class Tutorial : MonoBehaviour {	
 	
@@ -51,12 +51,13 @@ public class Tutorial : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Hands control back to gameplay whenever the overlay is hidden or destroyed, which also stops
-	/// its coroutines.
+	/// Hands control back to gameplay and unfreezes time whenever the overlay is hidden or
+	/// destroyed, which also stops its coroutines.
 	/// </summary>
 	void OnDisable()
 	{
 		GamePlay.currentState = GameState.Playing;
+		Time.timeScale = 1;
 	}
 	/// <summary>
 	/// Each pass first resets both block groups to their start positions and stops leftover tweens,
@@ -79,21 +80,21 @@ public class Tutorial : MonoBehaviour {
 			blocks2.transform.localPosition = new Vector3(0,591.77f,0);
 			blocks.transform.localPosition = new Vector3(0,0,0);
 			timer = 1f;
-			yield return new WaitForSeconds(timer);
+			yield return new WaitForSecondsRealtime(timer);
 			timer = 0.3f;
 			// Shrinking and then growing the scale by the same amount mimics a tap. The two steps
 			// must stay paired or the finger drifts in size on every loop.
 			finger.transform.localScale-=Vector3.one*10;
-			yield return new WaitForSeconds(timer);
+			yield return new WaitForSecondsRealtime(timer);
 			timer = 0.3f;
 			finger.transform.localScale+=Vector3.one*10;
-			yield return new WaitForSeconds(timer);
+			yield return new WaitForSecondsRealtime(timer);
 			finger.SetActive(false);
 			// Uses timer, which is still 0.3 from the tap above, as the tween duration.
-			iTween.MoveTo(blocks, iTween.Hash("x", -0.4f, "loopType", iTween.LoopType.none, "time", timer, "easeType", iTween.EaseType.linear));
-			yield return new WaitForSeconds(0.3f);
-			iTween.MoveTo(blocks2, iTween.Hash("y", 0f, "loopType", iTween.LoopType.none, "time", 0.5f, "easeType", iTween.EaseType.linear));
-			yield return new WaitForSeconds(2);
+			iTween.MoveTo(blocks, iTween.Hash("x", -0.4f, "loopType", iTween.LoopType.none, "time", timer, "easeType", iTween.EaseType.linear, "ignoreTimeScale", true));
+			yield return new WaitForSecondsRealtime(0.3f);
+			iTween.MoveTo(blocks2, iTween.Hash("y", 0f, "loopType", iTween.LoopType.none, "time", 0.5f, "easeType", iTween.EaseType.linear, "ignoreTimeScale", true));
+			yield return new WaitForSecondsRealtime(2);
 		}
 	}
 	IEnumerator TutorialDestroy2()
@@ -107,17 +108,17 @@ public class Tutorial : MonoBehaviour {
 			blocks.SetActive(true);
 			finger.SetActive(true);
 			timer = 1f;
-			yield return new WaitForSeconds(timer);
+			yield return new WaitForSecondsRealtime(timer);
 			timer = 0.3f;
 			finger.transform.localScale-=Vector3.one*10;
-			yield return new WaitForSeconds(timer);
+			yield return new WaitForSecondsRealtime(timer);
 			timer = 0.3f;
 			finger.transform.localScale+=Vector3.one*10;
-			yield return new WaitForSeconds(timer);
+			yield return new WaitForSecondsRealtime(timer);
 			finger.SetActive(false);
 			blocks.SetActive(false);
 			
-			yield return new WaitForSeconds(1f);
+			yield return new WaitForSecondsRealtime(1f);
 		}
 	}
 	IEnumerator TutorialClock()
@@ -137,15 +138,15 @@ public class Tutorial : MonoBehaviour {
 			pumkin.SetActive(true);
 			timer = 1f;
 			finger.transform.localPosition = new Vector3(-32,15,0);
-			yield return new WaitForSeconds(timer);
+			yield return new WaitForSecondsRealtime(timer);
 			timer = 0.3f;
 			finger.transform.localScale-=Vector3.one*10;
-			yield return new WaitForSeconds(timer);
+			yield return new WaitForSecondsRealtime(timer);
 			timer = 0.3f;
 			finger.transform.localScale+=Vector3.one*10;
-			yield return new WaitForSeconds(timer);
+			yield return new WaitForSecondsRealtime(timer);
 			finger.SetActive(false);
-			yield return new WaitForSeconds(5f);
+			yield return new WaitForSecondsRealtime(5f);
 		}
 	}
 	IEnumerator TutorialSpider()
@@ -176,34 +177,34 @@ public class Tutorial : MonoBehaviour {
 			transform.Find("Blocks").gameObject.SetActive(true);
 			timer = 1f;
 			finger.transform.localPosition = new Vector3(210,15,0);
-			yield return new WaitForSeconds(timer);
+			yield return new WaitForSecondsRealtime(timer);
 			timer = 0.3f;
 			finger.transform.localScale-=Vector3.one*10;
-			yield return new WaitForSeconds(timer);
+			yield return new WaitForSecondsRealtime(timer);
 			timer = 0.3f;
 			finger.transform.localScale+=Vector3.one*10;
-			yield return new WaitForSeconds(timer);
+			yield return new WaitForSecondsRealtime(timer);
 			timer = 1;
-			iTween.MoveTo(finger, iTween.Hash("x", -0.2f, "loopType", iTween.LoopType.none, "time", timer, "easeType", iTween.EaseType.linear));
-			yield return new WaitForSeconds(timer);
+			iTween.MoveTo(finger, iTween.Hash("x", -0.2f, "loopType", iTween.LoopType.none, "time", timer, "easeType", iTween.EaseType.linear, "ignoreTimeScale", true));
+			yield return new WaitForSecondsRealtime(timer);
 			timer = 0.3f;
 			finger.transform.localScale-=Vector3.one*10;
-			yield return new WaitForSeconds(timer);
+			yield return new WaitForSecondsRealtime(timer);
 			timer = 0.3f;
 			finger.transform.localScale+=Vector3.one*10;
-			yield return new WaitForSeconds(timer);
+			yield return new WaitForSecondsRealtime(timer);
 			finger.SetActive(false);
 			pumkin.GetComponent<UISprite>().spriteName = "tutorial_block_spider_02";
 			pumkin.GetComponent<UISprite>().MakePixelPerfect();
 			pumkin.transform.localPosition = new Vector3(-90,-63.42f,0);
 			// Disables the position tween so it does not fight the iTween move below.
 			pumkin.GetComponent<TweenPosition>().enabled = false;
-			yield return new WaitForSeconds(0.1f);
+			yield return new WaitForSecondsRealtime(0.1f);
 			timer = 1;
-			iTween.MoveTo(pumkin, iTween.Hash("y", 1.2f, "loopType", iTween.LoopType.none, "time", timer, "easeType", iTween.EaseType.linear));
+			iTween.MoveTo(pumkin, iTween.Hash("y", 1.2f, "loopType", iTween.LoopType.none, "time", timer, "easeType", iTween.EaseType.linear, "ignoreTimeScale", true));
 			// Parenting after the move starts makes the blocks follow the pumpkin upward.
 			blocks.transform.parent = pumkin.transform;
-			yield return new WaitForSeconds(1f);
+			yield return new WaitForSecondsRealtime(1f);
 		}
 	}
 	IEnumerator TutorialColorBomb()
@@ -224,35 +225,35 @@ public class Tutorial : MonoBehaviour {
 			transform.Find("BlocksRed").gameObject.SetActive(true);
 			timer = 1f;
 			finger.transform.localPosition = new Vector3(210,15,0);
-			yield return new WaitForSeconds(timer);
+			yield return new WaitForSecondsRealtime(timer);
 			timer = 0.3f;
 			finger.transform.localScale-=Vector3.one*10;
-			yield return new WaitForSeconds(timer);
+			yield return new WaitForSecondsRealtime(timer);
 			timer = 0.3f;
 			finger.transform.localScale+=Vector3.one*10;
-			yield return new WaitForSeconds(timer);
+			yield return new WaitForSecondsRealtime(timer);
 			timer = 1;
-			iTween.MoveTo(finger, iTween.Hash("x", -0.5f, "y", -0.1f, "loopType", iTween.LoopType.none, "time", timer, "easeType", iTween.EaseType.linear));
-			yield return new WaitForSeconds(timer);
+			iTween.MoveTo(finger, iTween.Hash("x", -0.5f, "y", -0.1f, "loopType", iTween.LoopType.none, "time", timer, "easeType", iTween.EaseType.linear, "ignoreTimeScale", true));
+			yield return new WaitForSecondsRealtime(timer);
 			timer = 0.3f;
 			finger.transform.localScale-=Vector3.one*10;
-			yield return new WaitForSeconds(timer);
+			yield return new WaitForSecondsRealtime(timer);
 			timer = 0.3f;
 			finger.transform.localScale+=Vector3.one*10;
-			yield return new WaitForSeconds(timer);
+			yield return new WaitForSecondsRealtime(timer);
 			finger.SetActive(false);
 			// Moves the pinned x to the far side, where the pumpkin sits after the swipe.
 			pumkin.GetComponent<TweenPosition>().from.x = -181.09f;
 			pumkin.GetComponent<TweenPosition>().to.x = -181.09f;
 			
-			yield return new WaitForSeconds(1f);
+			yield return new WaitForSecondsRealtime(1f);
 			pumkin.SetActive(false);
 			transform.Find("BlocksRed").gameObject.SetActive(false);
 			
-			yield return new WaitForSeconds(1f);
+			yield return new WaitForSecondsRealtime(1f);
 			timer = 1;
-			iTween.MoveTo(blocks, iTween.Hash("y", -0.25f, "loopType", iTween.LoopType.none, "time", timer, "easeType", iTween.EaseType.linear));
-			yield return new WaitForSeconds(2f);
+			iTween.MoveTo(blocks, iTween.Hash("y", -0.25f, "loopType", iTween.LoopType.none, "time", timer, "easeType", iTween.EaseType.linear, "ignoreTimeScale", true));
+			yield return new WaitForSecondsRealtime(2f);
 		}
 	}
 	IEnumerator TutorialBomb()
@@ -270,31 +271,31 @@ public class Tutorial : MonoBehaviour {
 			transform.Find("Blocks").gameObject.SetActive(true);
 			timer = 1f;
 			finger.transform.localPosition = new Vector3(210,15,0);
-			yield return new WaitForSeconds(timer);
+			yield return new WaitForSecondsRealtime(timer);
 			timer = 0.3f;
 			finger.transform.localScale-=Vector3.one*10;
-			yield return new WaitForSeconds(timer);
+			yield return new WaitForSecondsRealtime(timer);
 			timer = 0.3f;
 			finger.transform.localScale+=Vector3.one*10;
-			yield return new WaitForSeconds(timer);
+			yield return new WaitForSecondsRealtime(timer);
 			timer = 1;
-			iTween.MoveTo(finger, iTween.Hash("x", -0.5f, "loopType", iTween.LoopType.none, "time", timer, "easeType", iTween.EaseType.linear));
-			yield return new WaitForSeconds(timer);
+			iTween.MoveTo(finger, iTween.Hash("x", -0.5f, "loopType", iTween.LoopType.none, "time", timer, "easeType", iTween.EaseType.linear, "ignoreTimeScale", true));
+			yield return new WaitForSecondsRealtime(timer);
 			timer = 0.3f;
 			finger.transform.localScale-=Vector3.one*10;
-			yield return new WaitForSeconds(timer);
+			yield return new WaitForSecondsRealtime(timer);
 			timer = 0.3f;
 			finger.transform.localScale+=Vector3.one*10;
-			yield return new WaitForSeconds(timer);
+			yield return new WaitForSecondsRealtime(timer);
 			finger.SetActive(false);
 			pumkin.GetComponent<TweenPosition>().from.x = -181.09f;
 			pumkin.GetComponent<TweenPosition>().to.x = -181.09f;
 			
-			yield return new WaitForSeconds(1f);
+			yield return new WaitForSecondsRealtime(1f);
 			transform.Find("Explosion").gameObject.SetActive(true);
 			pumkin.SetActive(false);
 			transform.Find("Blocks").gameObject.SetActive(false);
-			yield return new WaitForSeconds(1f);
+			yield return new WaitForSecondsRealtime(1f);
 		}
 	}
 	/// <summary>

@@ -135,6 +135,7 @@ namespace UnityEngine
 			public	IEnumerator	body;
 			public	int			frame;			//	the frame of its last step
 			public	double		resumeAt;		//	the clock at which its wait ends
+			public	bool		realtime;		//	waits on the unscaled clock
 			public	bool		endOfFrame;		//	waits for the end of the frame
 		}
 
@@ -157,21 +158,24 @@ namespace UnityEngine
 				return;
 			}
 
-			WaitForSeconds	wait	= routine.body.Current as WaitForSeconds;
+			WaitForSeconds			wait			= routine.body.Current as WaitForSeconds;
+			WaitForSecondsRealtime	realtimeWait	= routine.body.Current as WaitForSecondsRealtime;
 			routine.frame			= Engine.frameCount;
 			routine.endOfFrame		= routine.body.Current is WaitForEndOfFrame;
-			routine.resumeAt		= Engine.clock + ( wait != null ? wait.seconds : 0 );
+			routine.realtime		= realtimeWait != null;
+			routine.resumeAt		= routine.realtime ? Engine.clock + realtimeWait.seconds : Engine.gameClock + ( wait != null ? wait.seconds : 0 );
 		}
 
 		/// <summary>
 		/// Steps the coroutines whose wait is over: at the end of the frame those waiting for it,
-		/// otherwise those waiting for a later frame or for frame time to pass.
+		/// otherwise those waiting for a later frame or for game time (real time for a realtime wait)
+		/// to pass.
 		/// </summary>
 		internal void Resume( bool endOfFrame )
 		{
 			foreach( Routine routine in routines.ToArray() )
 			{
-				if( routines.Contains( routine ) && routine.endOfFrame == endOfFrame && ( endOfFrame || ( routine.frame < Engine.frameCount && Engine.clock >= routine.resumeAt - 1e-4 ) ) )
+				if( routines.Contains( routine ) && routine.endOfFrame == endOfFrame && ( endOfFrame || ( routine.frame < Engine.frameCount && ( routine.realtime ? Engine.clock : Engine.gameClock ) >= routine.resumeAt - 1e-4 ) ) )
 				{
 					Step( routine );
 				}
@@ -335,6 +339,13 @@ namespace UnityEngine
 		public WaitForSeconds( float seconds )	{	this.seconds = seconds;	}
 	}
 
+	public class WaitForSecondsRealtime
+	{
+		internal	float	seconds;
+
+		public WaitForSecondsRealtime( float seconds )	{	this.seconds = seconds;	}
+	}
+
 	public class WaitForEndOfFrame
 	{
 	}
@@ -395,6 +406,7 @@ namespace UnityEngine
 		public		static				Vector2?							click;
 		internal	static	readonly	List<GameObject>					objects			= new List<GameObject>();
 		internal	static				double								clock;
+		internal	static				double								gameClock;
 		internal	static				int									frameCount;
 
 		/// <summary>
@@ -408,6 +420,7 @@ namespace UnityEngine
 			clock					+= seconds;
 			Time.unscaledDeltaTime	= seconds;
 			Time.deltaTime			= seconds * Time.timeScale;
+			gameClock				+= Time.deltaTime;
 			buttonsDrawn.Clear();
 
 			foreach( Rigidbody body in objects.Where( o => o.activeInHierarchy ).Select( o => o.GetComponent<Rigidbody>() ).Where( b => b != null ).ToArray() )

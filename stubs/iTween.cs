@@ -1,5 +1,6 @@
 // A small working replacement for the iTween plugin, with only the members Tutorial calls: Hash,
-// MoveTo (linear, in world space) and Stop. Its moves run on frame time whatever Time.timeScale is.
+// MoveTo (linear, in world space) and Stop. Its moves run on game time, or on real time with
+// "ignoreTimeScale"; keys are read whatever their case.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,6 +17,7 @@ public class iTween : MonoBehaviour
 		public	Vector3	to;
 		public	float	time;
 		public	float	elapsed;
+		public	bool	ignoreTimeScale;
 	}
 
 	private	List<Move>	moves	= new List<Move>();
@@ -25,7 +27,7 @@ public class iTween : MonoBehaviour
 	/// </summary>
 	public static Hashtable Hash( params object[] args )
 	{
-		Hashtable	table	= new Hashtable();
+		Hashtable	table	= new Hashtable( StringComparer.OrdinalIgnoreCase );
 
 		for( int n = 0; n + 1 < args.Length; n += 2 )
 		{
@@ -44,7 +46,7 @@ public class iTween : MonoBehaviour
 		Vector3	to		= new Vector3( Axis( args, "x", from.x ), Axis( args, "y", from.y ), Axis( args, "z", from.z ) );
 		iTween	tween	= target.GetComponent<iTween>() ?? target.AddComponent<iTween>();
 
-		tween.moves.Add( new Move { from = from, to = to, time = Convert.ToSingle( args["time"] ) } );
+		tween.moves.Add( new Move { from = from, to = to, time = Convert.ToSingle( args["time"] ), ignoreTimeScale = args.ContainsKey( "ignoretimescale" ) && (bool)args["ignoretimescale"] } );
 	}
 
 	public static void Stop( GameObject target )
@@ -66,7 +68,7 @@ public class iTween : MonoBehaviour
 	{
 		foreach( Move move in moves.ToArray() )
 		{
-			move.elapsed		+= Time.unscaledDeltaTime;
+			move.elapsed		+= move.ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
 			transform.position	= Vector3.Lerp( move.from, move.to, move.elapsed / move.time );
 
 			if( move.elapsed >= move.time )

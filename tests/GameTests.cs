@@ -300,8 +300,8 @@ public class GameTests
 		GamePlay.currentState	= (GameState)1;
 		overlay.SetActive( false );
 		Assert.Equal( GameState.Playing, GamePlay.currentState );
+		Assert.Equal( 1, Time.timeScale );
 
-		Time.timeScale	= 1;
 		overlay.name	= "TutUnknown";
 		overlay.SetActive( true );
 		Assert.Equal( 0, Time.timeScale );
