@@ -34,7 +34,7 @@ public class PolyTypeObject
 		public		string		type;
 		public		string		value;
 
-		public				PolyEnum()								: this((Type)null, string.Empty)				{	}
+		public				PolyEnum()								: this(null, string.Empty)						{	}
 		/// <summary>
 		/// Stores the enum type by assembly-qualified name so it survives serialization.
 		/// </summary>
@@ -58,16 +58,15 @@ public class PolyTypeObject
 					return null;
 				}
 				
-				Array tmp = Enum.GetValues(systemType);
-				Enum[] all = new Enum[tmp.Length];
+				Array values = Enum.GetValues(systemType);
+				Enum[] all = new Enum[values.Length];
 				
 				for( int n = 0; n < all.Length; n++ )
 				{
-					all[n] = (Enum)tmp.GetValue(n);
+					all[n] = (Enum)values.GetValue(n);
 				}
 				
-				Enum e = all.FirstOrDefault(thisEnum => thisEnum.ToString() == value);
-				return e;
+				return all.FirstOrDefault(thisEnum => thisEnum.ToString() == value);
 			}
 		}	
 	}
@@ -337,11 +336,11 @@ public class PolyTypeObject
 			case PolyType.Integer:
 			{
 				// Rounds the blend, so for example from 0 to 3 at t 0.5 gives 2.
-				return Mathf.RoundToInt( Mathf.Lerp( (int)a, (int)b, t ) );;
+				return Mathf.RoundToInt( Mathf.Lerp( (int)a, (int)b, t ) );
 			}
 			case PolyType.Float:
 			{
-				return Mathf.Lerp( (float)a, (float)b, t ); ;
+				return Mathf.Lerp( (float)a, (float)b, t );
 			}
 			case PolyType.Color:
 			{
