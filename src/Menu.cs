@@ -12,13 +12,13 @@ public class Menu : MonoBehaviour
 
 	void OnGUI()
 	{
-		Vector2	s	= new Vector2(130, 30);
+		Vector2	size	= new Vector2(130, 30);
 
 		switch( menuMode )
 		{
 		case MenuMode.Play:
 			// Centres a 130 by 30 button horizontally, with its middle 73 pixels from the top.
-			if( GUI.Button( new Rect( (Screen.width - s.x) / 2, 73 - s.y/2, s.x, s.y ), "Play" ) )
+			if( GUI.Button( new Rect( (Screen.width - size.x) / 2, 73 - size.y/2, size.x, size.y ), "Play" ) )
 			{
 				// Finds any one SequencePlayer in the scene. If there is none, the click does
 				// nothing.
@@ -32,7 +32,7 @@ public class Menu : MonoBehaviour
 			break;
 
 		case MenuMode.Restart:
-			if( GUI.Button( new Rect( (Screen.width - s.x) / 2, 73 - s.y/2, s.x, s.y ), "Restart" ) )
+			if( GUI.Button( new Rect( (Screen.width - size.x) / 2, 73 - size.y/2, size.x, size.y ), "Restart" ) )
 			{
 				// Reloads the first scene in the build list.
 				Application.LoadLevel(0);
