@@ -78,7 +78,7 @@ public class Tutorial : MonoBehaviour {
 			iTween.Stop(blocks);
 			iTween.Stop(blocks2);
 			blocks2.transform.localPosition = new Vector3(0,591.77f,0);
-			blocks.transform.localPosition = new Vector3(0,0,0);
+			blocks.transform.localPosition = Vector3.zero;
 			timer = 1f;
 			yield return new WaitForSecondsRealtime(timer);
 			timer = 0.3f;
