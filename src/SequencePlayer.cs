@@ -8,8 +8,8 @@ using UnityEngine;
 [AddComponentMenu("Sequence Player")]
 public class SequencePlayer : MonoBehaviour
 {
-	public	Sequence[]	sequenceArray;		//	List of sequences to seqeunce through
-	public	bool		playAtStart	= true;	//	Start the first seqeunce in the list automatically?
+	public	Sequence[]	sequenceArray;		//	List of sequences to sequence through
+	public	bool		playAtStart	= true;	//	Start the first sequence in the list automatically?
 
 	void Start()
 	{
